@@ -1,0 +1,64 @@
+[System.Serializable]
+public class BackAndForthMover : UnityEngine.MonoBehaviour
+{
+	public UnityEngine.Vector3 goalOffset;
+
+	public float moveSpeed;
+
+	public float pauseLength;
+
+	private UnityEngine.Vector3 currentPos;
+
+	private UnityEngine.Vector3 goalPos;
+
+	private UnityEngine.Vector3 lastPos;
+
+	private float pauseStartTime;
+
+	public BackAndForthMover()
+	{
+	}
+
+	public virtual void Start()
+	{
+		lastPos = ((UnityEngine.Component)this).transform.position;
+		goalPos = goalOffset + lastPos;
+		// Starting far in the past means the first leg moves at once instead of waiting
+		// pauseLength.
+		pauseStartTime = -1000f;
+	}
+
+	public virtual void Update()
+	{
+		UnityEngine.Vector3 currentPos = ((UnityEngine.Component)this).transform.position;
+		UnityEngine.Vector3 vector;
+		// Exact equality works because the final step snaps onto goalPos; on arrival the endpoints
+		// swap and the pause starts.
+		if (currentPos == goalPos)
+		{
+			vector = goalPos;
+			goalPos = lastPos;
+			lastPos = vector;
+			pauseStartTime = UnityEngine.Time.time;
+		}
+		if (UnityEngine.Time.time - pauseStartTime >= pauseLength)
+		{
+			UnityEngine.Vector3 toGoal = goalPos - currentPos;
+			UnityEngine.Vector3 step = toGoal.normalized * moveSpeed * UnityEngine.Time.deltaTime;
+			// Clamping to the goal avoids overshoot, so the equality test above is reached.
+			if (step.magnitude <= toGoal.magnitude)
+			{
+				currentPos += step;
+			}
+			else
+			{
+				currentPos = goalPos;
+			}
+			((UnityEngine.Component)this).transform.position = currentPos;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
