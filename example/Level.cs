@@ -23,6 +23,8 @@ public class Level
 
     public GameObject sinking;
 
+    public GameObject lava;
+
     public GameObject mover;
 
     public GameObject spinner;
@@ -50,7 +52,8 @@ public class Level
         platform.AddComponent<Ground>();
         platform.transform.parent = this.sinking.transform;
         this.sinking.AddComponent<SinkingGround>().resetCheckpoint = this.checkpoint2;
-        Box("lava", 22, -5.5f, 4, 2, true).AddComponent<Lava>();
+        this.lava = Box("lava", 22, -5.5f, 4, 2, true);
+        this.lava.AddComponent<Lava>();
         Box("ground 2", 34, -0.5f, 20, 1, false).AddComponent<Ground>();
         // The defaults would keep the platform still.
         this.mover = Box("mover", 30, 5, 2, 0.5f, false);
