@@ -45,7 +45,6 @@ namespace UnityEngine
 
     public enum WrapMode
     {
-        Default,
         Loop,
         ClampForever
     }
@@ -78,10 +77,9 @@ namespace UnityEngine
             this.states[name] = new AnimationState();
         }
 
-        public bool Play(string name)
+        public void Play(string name)
         {
             this.playing = this.states.ContainsKey(name) ? name : this.playing;
-            return this.playing == name;
         }
 
         public bool IsPlaying(string name)

@@ -210,7 +210,7 @@ namespace UnityEngine
             return System.Math.Abs(f);
         }
 
-        public static float Clamp01(float t)
+        internal static float Clamp01(float t)
         {
             return t < 0 ? 0 : t > 1 ? 1 : t;
         }
