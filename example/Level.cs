@@ -159,14 +159,19 @@ public class Level
         Animation anims = (Animation)this.player.playerModel.GetComponent(typeof(Animation));
         string clip = Array.Find(new string[] { "run", "idle", "jump" }, anims.IsPlaying) ?? "none";
         string sound = AudioSource.played.Count > 0 ? AudioSource.played[AudioSource.played.Count - 1].name : "none";
-        Vector3 facing = this.spinner.transform.rotation * new Vector3(0, 0, 1);
-        double angle = (Math.Atan2(facing.x, facing.z) * 180 / Math.PI + 360) % 360;
         return $"t={Time.time:0.00} pos={body.position} grounded={this.player.IsGrounded()} canDash={this.player.canDash} " +
             $"checkpoint={this.player.lastCheckpoint.gameObject.name} sound={sound} clip={clip} " +
             $"deathFx={this.player.deathEffect.renderer.enabled} dashFx={this.Emitting(this.player.dashEffect)} " +
             $"cam={this.cam.transform.position - body.position} sinking=y:{this.sinking.transform.position.y:0.00},{((Renderer)this.sinking.GetComponentInChildren(typeof(Renderer))).material.color} " +
-            $"mover={this.mover.transform.position} spinner={angle:0}deg powerup={(this.powerup ? "here" : "gone")} " +
+            $"mover={this.mover.transform.position} spinner={Heading(this.spinner)}deg model={Heading(this.player.playerModel)}deg powerup={(this.powerup ? "here" : "gone")} " +
             $"hints=dash:{this.dashHint.renderer.enabled},win:{this.winHint.renderer.enabled}";
+    }
+
+    /// <summary>Degrees about y from +z, as the model and the spinner face.</summary>
+    private static string Heading(GameObject thing)
+    {
+        Vector3 facing = thing.transform.rotation * new Vector3(0, 0, 1);
+        return ((Math.Atan2(facing.x, facing.z) * 180 / Math.PI + 360) % 360).ToString("0");
     }
 
     private bool Emitting(GameObject effect)

@@ -200,7 +200,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
         }
         else if (UnityEngine.Mathf.Abs(dirX) > 0.01F)
         {
-            this.playerModel.transform.rotation = UnityEngine.Quaternion.Slerp(this.playerModel.transform.rotation, UnityEngine.Quaternion.LookRotation(UnityEngine.Vector3.zero, UnityEngine.Vector3.up), UnityEngine.Time.deltaTime*10);
+            this.playerModel.transform.rotation = UnityEngine.Quaternion.Slerp(this.playerModel.transform.rotation, UnityEngine.Quaternion.LookRotation(moveDir, UnityEngine.Vector3.up), UnityEngine.Time.deltaTime*10);
 
             this.playerAnims.isRunning = true;
         }

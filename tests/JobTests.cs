@@ -28,6 +28,11 @@ public class JobTests
         return new[] { "run", "idle", "jump" }.First(anims.IsPlaying);
     }
 
+    private Vector3 Facing()
+    {
+        return this.level.player.playerModel.transform.rotation * new Vector3(0, 0, 1);
+    }
+
     private bool Shown(GameObject hint)
     {
         return hint.renderer.enabled;
@@ -45,8 +50,11 @@ public class JobTests
         Assert.Equal(5, this.Position.x, 0.01);
         Assert.Equal(0, this.Position.z);
         Assert.Equal("run", this.Clip());
+        Assert.Equal(1, this.Facing().x, 0.01);
         this.Hold(0.1f);
         Assert.Equal("idle", this.Clip());
+        this.Hold(1, horizontal: -1);
+        Assert.Equal(-1, this.Facing().x, 0.01);
     }
 
     [Fact]
