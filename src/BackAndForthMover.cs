@@ -21,7 +21,7 @@ public class BackAndForthMover : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		lastPos = ((UnityEngine.Component)this).transform.position;
+		lastPos = transform.position;
 		goalPos = goalOffset + lastPos;
 		// Starting far in the past means the first leg moves at once instead of waiting
 		// pauseLength.
@@ -30,7 +30,7 @@ public class BackAndForthMover : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		UnityEngine.Vector3 currentPos = ((UnityEngine.Component)this).transform.position;
+		UnityEngine.Vector3 currentPos = transform.position;
 		UnityEngine.Vector3 vector;
 		// Exact equality works because the final step snaps onto goalPos; on arrival the endpoints
 		// swap and the pause starts.
@@ -54,7 +54,7 @@ public class BackAndForthMover : UnityEngine.MonoBehaviour
 			{
 				currentPos = goalPos;
 			}
-			((UnityEngine.Component)this).transform.position = currentPos;
+			transform.position = currentPos;
 		}
 	}
 

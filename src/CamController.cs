@@ -17,15 +17,15 @@ public class CamController : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		defaultOffset = ((UnityEngine.Component)cam).transform.position - ((UnityEngine.Component)this).transform.position;
+		defaultOffset = cam.transform.position - transform.position;
 		currentOffset = defaultOffset;
 		goalOffset = currentOffset;
 	}
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider aCollider)
 	{
-		CamZone component = (CamZone)(object)((UnityEngine.Component)aCollider).GetComponent(typeof(CamZone));
-		if ((bool)(UnityEngine.Object)component)
+		CamZone component = (CamZone)aCollider.GetComponent(typeof(CamZone));
+		if (component)
 		{
 			// A zoom of 2 halves the z offset, e.g. -10 becomes -5; zoom must not be zero.
 			goalOffset.z = defaultOffset.z / component.zoom;
@@ -46,7 +46,7 @@ public class CamController : UnityEngine.MonoBehaviour
 			currentOffset.z = UnityEngine.Mathf.Lerp(currentOffset.z, goalOffset.z, UnityEngine.Time.deltaTime * zoomSpeed);
 			currentOffset.x = UnityEngine.Mathf.Lerp(currentOffset.x, goalOffset.x, UnityEngine.Time.deltaTime * zoomSpeed);
 			currentOffset.y = UnityEngine.Mathf.Lerp(currentOffset.y, goalOffset.y, UnityEngine.Time.deltaTime * zoomSpeed);
-			((UnityEngine.Component)cam).transform.position = ((UnityEngine.Component)this).transform.position + currentOffset;
+			cam.transform.position = transform.position + currentOffset;
 		}
 	}
 

@@ -30,7 +30,7 @@ public class Checkpoint : UnityEngine.MonoBehaviour
 
             while (enumerator.MoveNext())
             {
-                SinkingGround reset = (SinkingGround) ((object) enumerator.Current);
+                SinkingGround reset = (SinkingGround) enumerator.Current;
                 {
                     reset.Reset();
                 }
@@ -44,7 +44,7 @@ public class Checkpoint : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(UnityEngine.Collider aCollider)
     {
-        PlayerController controller = (PlayerController) ((UnityEngine.Component) aCollider).gameObject.GetComponent(typeof(PlayerController));
+        PlayerController controller = (PlayerController) aCollider.gameObject.GetComponent(typeof(PlayerController));
 
         if (controller)
         {

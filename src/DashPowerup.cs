@@ -15,7 +15,7 @@ public class DashPowerup : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         ((UnityEngine.Renderer) this.hiddenHint.GetComponentInChildren(typeof(UnityEngine.Renderer))).enabled = false;
-        this.audioSrc = ((UnityEngine.AudioSource) ((UnityEngine.Component) this).GetComponent(typeof(UnityEngine.AudioSource)));
+        this.audioSrc = ((UnityEngine.AudioSource) this.GetComponent(typeof(UnityEngine.AudioSource)));
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ public class DashPowerup : UnityEngine.MonoBehaviour
         {
             return;
         }
-        PlayerController controller = (PlayerController) ((UnityEngine.Component) aCollider).gameObject.GetComponent(typeof(PlayerController));
+        PlayerController controller = (PlayerController) aCollider.gameObject.GetComponent(typeof(PlayerController));
         if (controller)
         {	
             this.isActive = false;
@@ -46,7 +46,7 @@ public class DashPowerup : UnityEngine.MonoBehaviour
     {
         yield return new UnityEngine.WaitForSeconds(1);
 
-        UnityEngine.Object.Destroy(((UnityEngine.Component) this).gameObject);
+        UnityEngine.Object.Destroy(this.gameObject);
     }
 
     public virtual void Main()

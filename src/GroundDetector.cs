@@ -16,17 +16,17 @@ public class GroundDetector : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void FixedUpdate()
     {
-        UnityEngine.Collider[] cols = UnityEngine.Physics.OverlapSphere(((UnityEngine.Component) this).transform.position, this.detectionRadius);
+        UnityEngine.Collider[] cols = UnityEngine.Physics.OverlapSphere(this.transform.position, this.detectionRadius);
         // Cleared first so it stays false when the sphere overlaps nothing, as in mid-jump.
         this.onGround = false;
         {
-            UnityEngine.Collider[] tempArray2 = (UnityEngine.Collider[]) cols;
+            UnityEngine.Collider[] tempArray2 = cols;
 
-            for (int i = 0; i < ((System.Array) tempArray2).Length; i++)
+            for (int i = 0; i < tempArray2.Length; i++)
             {
                 UnityEngine.Collider col = tempArray2[i];
                 {
-                    if (((Ground) ((UnityEngine.Component) col).GetComponent(typeof(Ground))))
+                    if (col.GetComponent(typeof(Ground)))
                     {
                         this.onGround = true;
                     }

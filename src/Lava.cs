@@ -11,7 +11,7 @@ public class Lava : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(UnityEngine.Collider aCollider)
     {
-        PlayerController controller = (PlayerController) ((UnityEngine.Component) aCollider).gameObject.GetComponent(typeof(PlayerController));
+        PlayerController controller = (PlayerController) aCollider.gameObject.GetComponent(typeof(PlayerController));
 
         if (controller)
         {

@@ -67,7 +67,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
         this.movementSpeed = 5;
         this.dashMultiplier = 10;
         this.rotationSpeed = 1;
-        this.lookDir = new UnityEngine.Vector3((-1), (-1), 0);
+        this.lookDir = new UnityEngine.Vector3(-1, -1, 0);
         this.jumpSpeed = 2;
         this.dashDuration = 0.5F;
         this.lastDashStartTime = -1000;

@@ -35,8 +35,8 @@ public class SinkingGround : UnityEngine.MonoBehaviour
     {
         // The first child renderer's color is saved here. SetColor applies it to every child
         // renderer on reset.
-        this.originalColor = ((UnityEngine.Renderer) ((UnityEngine.Component) this).GetComponentInChildren(typeof(UnityEngine.Renderer))).material.color;
-        this.originalPos = ((UnityEngine.Component) this).transform.position;
+        this.originalColor = ((UnityEngine.Renderer) this.GetComponentInChildren(typeof(UnityEngine.Renderer))).material.color;
+        this.originalPos = this.transform.position;
         // resetCheckpoint must be set. Only that checkpoint's Reset brings this platform back.
         this.resetCheckpoint.AddResettable(this);
     }
@@ -44,8 +44,8 @@ public class SinkingGround : UnityEngine.MonoBehaviour
     public virtual void SetColor(UnityEngine.Color aColor)
     {
         {
-            UnityEngine.Component[] tempArray = ((UnityEngine.Component) this).GetComponentsInChildren(typeof(UnityEngine.Renderer));
-            for (int i = 0; i < ((System.Array) tempArray).Length; i++)
+            UnityEngine.Component[] tempArray = this.GetComponentsInChildren(typeof(UnityEngine.Renderer));
+            for (int i = 0; i < tempArray.Length; i++)
             {
                 UnityEngine.Component render = tempArray[i];
                 {
@@ -61,7 +61,7 @@ public class SinkingGround : UnityEngine.MonoBehaviour
         this.isResetting = true;
         this.SetColor(this.originalColor);
         this.isSinking = false;
-        ((UnityEngine.Component) this).transform.position = this.originalPos;
+        this.transform.position = this.originalPos;
         this.sunkDist = 0;
 
         this.isResetting = false;
@@ -77,7 +77,7 @@ public class SinkingGround : UnityEngine.MonoBehaviour
                 float move = this.sinkSpeed * UnityEngine.Time.deltaTime;
                 this.sunkDist += move;
                 UnityEngine.Vector3 pos = this.transform.position;
-                pos.y = (pos.y - move);
+                pos.y = pos.y - move;
 
                 this.transform.position = pos;
             }
@@ -107,7 +107,7 @@ public class SinkingGround : UnityEngine.MonoBehaviour
         {
             return;
         }
-        PlayerController controller = (PlayerController) ((UnityEngine.Component) aCollider).gameObject.GetComponent(typeof(PlayerController));
+        PlayerController controller = (PlayerController) aCollider.gameObject.GetComponent(typeof(PlayerController));
         if (controller)
         {
             if (controller.IsGrounded())
@@ -132,7 +132,7 @@ public class SinkingGround : UnityEngine.MonoBehaviour
             return;
         }
 
-        PlayerController controller = (PlayerController) ((UnityEngine.Component) aCollider).gameObject.GetComponent(typeof(PlayerController));
+        PlayerController controller = (PlayerController) aCollider.gameObject.GetComponent(typeof(PlayerController));
         if (controller)
         {
             if (controller.IsGrounded()) 

@@ -8,7 +8,7 @@ public class Spinner : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		((UnityEngine.Component)this).transform.Rotate(rotVector * UnityEngine.Time.deltaTime);
+		transform.Rotate(rotVector * UnityEngine.Time.deltaTime);
 	}
 
 	public virtual void Main()

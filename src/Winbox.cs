@@ -16,12 +16,12 @@ public class Winbox : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         ((UnityEngine.Renderer) this.hiddenHint.GetComponentInChildren(typeof(UnityEngine.Renderer))).enabled = false;
-        this.audioSrc = ((UnityEngine.AudioSource) ((UnityEngine.Component) this).GetComponent(typeof(UnityEngine.AudioSource)));
+        this.audioSrc = ((UnityEngine.AudioSource) this.GetComponent(typeof(UnityEngine.AudioSource)));
     }
 
     public virtual void OnTriggerEnter(UnityEngine.Collider aCollider)
     {
-        PlayerController controller = (PlayerController) ((UnityEngine.Component) aCollider).gameObject.GetComponent(typeof(PlayerController));
+        PlayerController controller = (PlayerController) aCollider.gameObject.GetComponent(typeof(PlayerController));
         if (controller)
         {	
             this.audioSrc.Play();
