@@ -31,14 +31,14 @@ public class BackAndForthMover : UnityEngine.MonoBehaviour
 	public virtual void Update()
 	{
 		UnityEngine.Vector3 currentPos = transform.position;
-		UnityEngine.Vector3 vector;
+		UnityEngine.Vector3 reachedPos;
 		// Exact equality works because the final step snaps onto goalPos; on arrival the endpoints
 		// swap and the pause starts.
 		if (currentPos == goalPos)
 		{
-			vector = goalPos;
+			reachedPos = goalPos;
 			goalPos = lastPos;
-			lastPos = vector;
+			lastPos = reachedPos;
 			pauseStartTime = UnityEngine.Time.time;
 		}
 		if (UnityEngine.Time.time - pauseStartTime >= pauseLength)

@@ -24,14 +24,14 @@ public class CamController : UnityEngine.MonoBehaviour
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider aCollider)
 	{
-		CamZone component = (CamZone)aCollider.GetComponent(typeof(CamZone));
-		if (component)
+		CamZone zone = (CamZone)aCollider.GetComponent(typeof(CamZone));
+		if (zone)
 		{
 			// A zoom of 2 halves the z offset, e.g. -10 becomes -5; zoom must not be zero.
-			goalOffset.z = defaultOffset.z / component.zoom;
-			zoomSpeed = component.zoomSpeed;
-			goalOffset.x = defaultOffset.x + component.xyOffset.x;
-			goalOffset.y = defaultOffset.y + component.xyOffset.y;
+			goalOffset.z = defaultOffset.z / zone.zoom;
+			zoomSpeed = zone.zoomSpeed;
+			goalOffset.x = defaultOffset.x + zone.xyOffset.x;
+			goalOffset.y = defaultOffset.y + zone.xyOffset.y;
 		}
 	}
 

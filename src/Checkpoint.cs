@@ -25,17 +25,13 @@ public class Checkpoint : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Reset()
     {
-        {
-            System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.resettables);
+        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.resettables);
 
-            while (enumerator.MoveNext())
-            {
-                SinkingGround reset = (SinkingGround) enumerator.Current;
-                {
-                    reset.Reset();
-                }
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, reset);
-            }
+        while (enumerator.MoveNext())
+        {
+            SinkingGround resettable = (SinkingGround) enumerator.Current;
+            resettable.Reset();
+            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, resettable);
         }
     }
 

@@ -19,18 +19,12 @@ public class GroundDetector : UnityEngine.MonoBehaviour
         UnityEngine.Collider[] cols = UnityEngine.Physics.OverlapSphere(this.transform.position, this.detectionRadius);
         // Cleared first so it stays false when the sphere overlaps nothing, as in mid-jump.
         this.onGround = false;
+        for (int i = 0; i < cols.Length; i++)
         {
-            UnityEngine.Collider[] tempArray2 = cols;
-
-            for (int i = 0; i < tempArray2.Length; i++)
+            UnityEngine.Collider col = cols[i];
+            if (col.GetComponent(typeof(Ground)))
             {
-                UnityEngine.Collider col = tempArray2[i];
-                {
-                    if (col.GetComponent(typeof(Ground)))
-                    {
-                        this.onGround = true;
-                    }
-                }
+                this.onGround = true;
             }
         }
     }

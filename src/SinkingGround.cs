@@ -43,15 +43,11 @@ public class SinkingGround : UnityEngine.MonoBehaviour
 
     public virtual void SetColor(UnityEngine.Color aColor)
     {
+        UnityEngine.Component[] renderers = this.GetComponentsInChildren(typeof(UnityEngine.Renderer));
+        for (int i = 0; i < renderers.Length; i++)
         {
-            UnityEngine.Component[] tempArray = this.GetComponentsInChildren(typeof(UnityEngine.Renderer));
-            for (int i = 0; i < tempArray.Length; i++)
-            {
-                UnityEngine.Component render = tempArray[i];
-                {
-                    ((UnityEngine.Renderer) render).material.color = aColor;
-                }
-            }
+            UnityEngine.Component render = renderers[i];
+            ((UnityEngine.Renderer) render).material.color = aColor;
         }
     }
 
