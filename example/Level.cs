@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Does the engine's part for one level: builds it left to right with every script wired as a
-/// scene would wire it, steps the stand-in's frame loop and reports what each job shows.
+/// scene would wire it, steps the stand-in's frame loop and reports what each feature shows.
 /// </summary>
 public class Level
 {

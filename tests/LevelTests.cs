@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Each job through the example's level, driven by input and the frame loop.</summary>
-public class JobTests
+/// <summary>Each feature through the example's level, driven by input and the frame loop.</summary>
+public class LevelTests
 {
     private Level level = new Level();
 
